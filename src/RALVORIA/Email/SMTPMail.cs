@@ -37,7 +37,7 @@ namespace RALVORIA.Email
             smtp.Host = host;
             smtp.Port = port;
             if (String.IsNullOrEmpty(user))
-                smtp.UseDefaultCredentials = true;
+                try { smtp.UseDefaultCredentials = true; } catch (NotImplementedException) { } // Mono has no default credentials: send without
             else
             {
                 smtp.UseDefaultCredentials = false;
@@ -67,8 +67,7 @@ namespace RALVORIA.Email
                 var keys = ConfigurationManager.AppSettings["SMTPLicenseKey"].Split('-');
                 pwd = cr.Decrypt(ConfigurationManager.AppSettings["SMTPSecure"].Trim(), keys[0], keys[1]);
             }
-            port = 25;
-            int.TryParse(ConfigurationManager.AppSettings["SMTPPORT"], out port);
+            if (!int.TryParse(ConfigurationManager.AppSettings["SMTPPORT"], out port)) port = 25;
             useSSL = false;
             bool.TryParse(ConfigurationManager.AppSettings["SMTPSSL"], out useSSL);
 
