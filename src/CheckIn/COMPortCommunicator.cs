@@ -72,19 +72,19 @@ namespace CheckIn
 
         private void invokePinChangedEvent(object cv)
         {
-            // OnPinChanged is read twice, so a listener removed between the check and the call can
-            // leave it null.
-            if (OnPinChanged != null)
+            var handler = OnPinChanged;
+            if (handler != null)
             {
-                OnPinChanged.Invoke((cv as ComEvents).Sender, (cv as ComEvents).pinEvents);
+                handler.Invoke((cv as ComEvents).Sender, (cv as ComEvents).pinEvents);
             }
         }
 
         private void invokeDataReceivedEvent(object cv)
         {
-            if (OnDataReceived != null)
+            var handler = OnDataReceived;
+            if (handler != null)
             {
-                OnDataReceived.Invoke((cv as ComEvents).Sender, (cv as ComEvents).dataEvents);
+                handler.Invoke((cv as ComEvents).Sender, (cv as ComEvents).dataEvents);
             }
         }
 
