@@ -22,7 +22,7 @@ namespace CheckIn
         {
             try
             {
-                log.Debug("Play sound: " + file);
+                log.Info("Play sound: " + file);
                 mciSendString("close " + Alias, null, 0, IntPtr.Zero);
                 int error = mciSendString(string.Format("open \"{0}\" type mpegvideo alias {1}", Path.GetFullPath(file), Alias), null, 0, IntPtr.Zero);
                 if (error == 0) error = mciSendString("play " + Alias, null, 0, IntPtr.Zero);
