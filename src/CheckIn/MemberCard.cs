@@ -172,7 +172,7 @@ namespace CheckIn
             // keeps it shut.
             if (m_MemberData.Denied != null && m_MemberData.Denied.Equals("no", StringComparison.OrdinalIgnoreCase))
                 Program.OpenDoor(m_config.DoorHold, m_MemberData.CardData.Door, m_MemberData.DoorOpen);
-            if (m_MemberData.MemberURL != null)
+            if (!string.IsNullOrEmpty(m_MemberData.MemberURL))
                 DoMemberURL(m_MemberData.MemberURL); // always last ..
 
         }
@@ -232,15 +232,15 @@ namespace CheckIn
         }
         private void m_KillFormTimer_Tick(object sender, EventArgs e)
         {
-            // Stopping the timer during the tick and restarting it afterwards keeps a slow tick
-            // from overlapping the next one.
+            // Stopping the timer during the tick and restarting it afterwards, unless the tick closed
+            // the card, keeps a slow tick from overlapping the next one.
             m_KillFormTimer.Stop();
             // The time left is worked out from m_DeathAt, so late ticks don't drift. For example,
             // 29.7 s left shows as 29. The card closes once less than 1 s remains.
             double keepAlive = (m_DeathAt - DateTime.Now).TotalSeconds;
             if (keepAlive < 1) lblCountDown.InvokeIfRequired((f) => { button1_Click(null, null); });
             lblCountDown.InvokeIfRequired((c) => c.Text = string.Format("{0}", (int)keepAlive));
-            m_KillFormTimer.Start();
+            if (!IsDisposed) m_KillFormTimer.Start();
         }
         private void button1_Click(object sender, EventArgs e)
         {

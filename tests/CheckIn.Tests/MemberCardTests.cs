@@ -160,7 +160,7 @@ namespace CheckIn.Tests
         [Fact]
         public void ManualLookupCardHasNoCountdownAndStays()
         {
-            Member("1001", "<MemberNo>A-1001</MemberNo><MemberName>Ada Lovelace</MemberName><Denied>no</Denied>");
+            Member("1001", "<MemberNo>A-1001</MemberNo><MemberName>Ada Lovelace</MemberName><MemberURL></MemberURL><Denied>no</Denied>");
             Settings.Default.MbrCardDuration = 1;
             var main = Program.MainWindow;
             Find<TextBox>(main, "txtCard").Text = "1001";
