@@ -66,12 +66,13 @@ namespace RALVORIA
             {
                 double fileSize=261;
             
-                var myWebClient = new WebClient();
-                
-                stopwatch.Start();
-                myWebClient.DownloadFileAsync(new Uri("http://ajax.googleapis.com/ajax/libs/jquery/1.8.3/jquery.js"), fileName);
+                using (var myWebClient = new WebClient())
+                {
+                    stopwatch.Restart();
+                    myWebClient.DownloadFile(new Uri("http://ajax.googleapis.com/ajax/libs/jquery/1.8.3/jquery.js"), fileName);
 
-                stopwatch.Stop();
+                    stopwatch.Stop();
+                }
                 DownloadSpeed[i] = Math.Round((fileSize / stopwatch.Elapsed.TotalSeconds));                
             }
 
@@ -126,7 +127,7 @@ namespace RALVORIA
                 if (instance == null) instance = Activator.CreateInstance(type);
                 method.Invoke(instance, null);
             }
-            catch {  }
+            catch (Exception ex) { throw new Exception(String.Format("Can't invoke {0}.{1} from {2}", fullClassName, methodName, assemblyPath), ex); }
 
             return instance;
         }

@@ -60,6 +60,7 @@ namespace CheckIn.Tests
             Assert.Contains("See attached", mail);
             Assert.Contains("checkin-report.txt", mail);
             Assert.Contains(Convert.ToBase64String(Encoding.ASCII.GetBytes("report")), mail);
+            Assert.Throws<System.Net.Mail.SmtpException>(() => SMTPMail.SendMail("to@test.example", "from@test.example", "Daily report", "See attached", attachment, "127.0.0.1", 9, "", "", false));
         }
 
         [Fact]
@@ -86,6 +87,7 @@ namespace CheckIn.Tests
             var secret = crypto.Encrypt("Member 1001", "Key12345", "Salt6789");
             Assert.NotEqual("Member 1001", secret);
             Assert.Equal("Member 1001", crypto.Decrypt(secret, "Key12345", "Salt6789"));
+            Assert.Equal("Zoë Müller", crypto.Decrypt(crypto.Encrypt("Zoë Müller", "Key12345", "Salt6789"), "Key12345", "Salt6789"));
             Assert.Throws<ArgumentException>(() => crypto.Encrypt("x", "Key1234", "Salt6789"));
             Assert.Throws<ArgumentException>(() => crypto.Decrypt(secret, "Key12345", "Salt678901"));
         }
@@ -106,6 +108,7 @@ namespace CheckIn.Tests
             Assert.Equal(1, counter.Calls);
             Assert.Same(counter, Utility.DynamicInvoker(typeof(Counter).Assembly.Location, typeof(Counter).FullName, "Tick", counter));
             Assert.Equal(2, counter.Calls);
+            Assert.Throws<Exception>(() => Utility.DynamicInvoker(typeof(Counter).Assembly.Location, typeof(Counter).FullName, "Tock", counter));
         }
 
         [Fact]

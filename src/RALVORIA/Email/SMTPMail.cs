@@ -87,12 +87,12 @@ namespace RALVORIA.Email
 
             try
             {
-                var client = BuildClient(host, port, user, pwd, useSSL);
-                client.Send(mail);
+                using (var client = BuildClient(host, port, user, pwd, useSSL))
+                    client.Send(mail);
             }
-            catch (Exception ex) 
+            finally
             {
-                var strError = ex.Message;
+                mail.Dispose();
             }
         }
 
@@ -112,12 +112,12 @@ namespace RALVORIA.Email
 
             try
             {
-                var client = BuildClient();
-                client.Send(mail);
+                using (var client = BuildClient())
+                    client.Send(mail);
             }
-            catch (Exception ex)
+            finally
             {
-                var strError = ex.Message;
+                mail.Dispose();
             }
         }
 
@@ -132,12 +132,12 @@ namespace RALVORIA.Email
             if (!String.IsNullOrEmpty(attachmentFile)) mail.Attachments.Add(new System.Net.Mail.Attachment(attachmentFile));
             try
             {
-                var client = BuildClient();
-                client.Send(mail);
+                using (var client = BuildClient())
+                    client.Send(mail);
             }
-            catch (Exception ex)
+            finally
             {
-                var strError = ex.Message;
+                mail.Dispose();
             }
         }
         public static void SendMail(string from, string body, string attachmentFile)
@@ -152,12 +152,12 @@ namespace RALVORIA.Email
 
             try
             {
-                var client = BuildClient();
-                client.Send(mail);
+                using (var client = BuildClient())
+                    client.Send(mail);
             }
-            catch (Exception ex)
+            finally
             {
-                var strError = ex.Message;
+                mail.Dispose();
             }
         }
     }

@@ -22,7 +22,7 @@ namespace RALVORIA.Logs
             get
             {
                 if (ApplicationName == null)
-                    return Utility.AssemblyTitle;
+                    return Utility.AssemblyTitle + ".log";
                 else
                     return ApplicationName + ".log";
             }
@@ -142,8 +142,8 @@ namespace RALVORIA.Logs
             {
                 // shutdown the logger before we copy it, this will flush the log to disk. after we send, re-init the logger
                 LogManager.GetRepository().Shutdown();
-                SMTPMail.SendMail(LogFullName);
-                Logger.Setup(ApplicationName);
+                try { SMTPMail.SendMail(LogFullName); }
+                finally { Logger.Setup(ApplicationName); }
             }
         }
 
@@ -158,9 +158,6 @@ namespace RALVORIA.Logs
                     // shutdown the logger before we read it, this will flush the log to disk
                     LogManager.GetRepository().Shutdown();
                     strLogContent = File.ReadAllText(LogFullName);
-                }
-                catch
-                {
                 }
                 finally
                 {

@@ -27,7 +27,7 @@ namespace RALVORIA.Security
                 throw new ArgumentException("Key/Salt length must match at either 8 or 16 chars");
 
             //Declarations
-            byte[] toEncryptBytes = System.Text.Encoding.ASCII.GetBytes(toEncrypt);
+            byte[] toEncryptBytes = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
             byte[] keyBytes = System.Text.Encoding.ASCII.GetBytes(key);
             byte[] saltBytes = System.Text.Encoding.ASCII.GetBytes(salt);
 
