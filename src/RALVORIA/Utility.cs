@@ -62,7 +62,7 @@ namespace RALVORIA
             string fileName = "speedTest.junk";
             double[] DownloadSpeed=new double[5];
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DownloadSpeed.Length; i++)
             {
                 double fileSize=261;
             
@@ -73,10 +73,10 @@ namespace RALVORIA
 
                     stopwatch.Stop();
                 }
-                DownloadSpeed[i] = Math.Round((fileSize / stopwatch.Elapsed.TotalSeconds));                
+                DownloadSpeed[i] = Math.Round(fileSize / stopwatch.Elapsed.TotalSeconds);                
             }
 
-            return DownloadSpeed.Average(); ;
+            return DownloadSpeed.Average();
         }
 
         public static string AssemblyTitle

@@ -84,7 +84,7 @@ namespace RALVORIA.Logs
             //override BUT only limit this..it can never be higher
             if (ConfigurationManager.AppSettings["DebugLevel"] != null)
             {
-                switch (ConfigurationManager.AppSettings["DebugLevel"].ToString().ToLower())
+                switch (ConfigurationManager.AppSettings["DebugLevel"].ToLower())
                 {
                     case "alert":
                         hierarchy.Root.Level = Level.Alert;
@@ -136,7 +136,7 @@ namespace RALVORIA.Logs
         {
             if(!Utility.IsInternetAvailable())
             {
-                MessageBox.Show(String.Format("Internet Connection NOT available."));            
+                MessageBox.Show("Internet Connection NOT available.");            
             }
             else
             {
