@@ -19,11 +19,11 @@ namespace RALVORIA.Security
         /// </remarks>
         public string Encrypt(string toEncrypt, string key, string salt)
         {
-            bool hasValidCharacters = false;
+            bool hasValidLengths = false;
             if (key.Length == 8 && salt.Length == 8)
-                hasValidCharacters = true;
+                hasValidLengths = true;
 
-            if (!hasValidCharacters)
+            if (!hasValidLengths)
                 throw new ArgumentException("Key/Salt length must match at either 8 or 16 chars");
 
             //Declarations
@@ -61,11 +61,11 @@ namespace RALVORIA.Security
         /// </remarks>
         public string Decrypt(string toDecrypt, string key, string salt)
         {
-            bool hasValidCharacters = false;
+            bool hasValidLengths = false;
             if (key.Length == 8 && salt.Length == 8)
-                hasValidCharacters = true;
+                hasValidLengths = true;
 
-            if (!hasValidCharacters)
+            if (!hasValidLengths)
                 throw new ArgumentException("Key/Salt length must match at either 8 or 16 chars");
 
             byte[] toDecryptBytes = Convert.FromBase64String(toDecrypt);
